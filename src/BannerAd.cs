@@ -1,0 +1,4 @@
+public abstract class BannerAd : AdObject
+{
+    public abstract void DestroyBanner();
+}
