@@ -1,7 +1,6 @@
 using UnityEngine;
 using CommonEngine;
 using CommonEngine.Utils;
-using CommonEngine.Localization;
 using UnityEngine.UI;
 
 /// <summary>

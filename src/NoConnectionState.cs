@@ -24,6 +24,7 @@ public class NoConnectionStateView : StateView
 
     public void Init(System.Action onOk)
     {
+        okButton.onClick.RemoveAllListeners();
         okButton.onClick.AddListener(() => { onOk(); });
     }
 }

@@ -60,6 +60,11 @@ namespace CommonEngine
             {
                 SetTranslations(sheetText, SheetExtension.TSV);
             }
+            else
+            {
+                GetComponent<ModelDownloader>().LoadLocalTranslations(OnLoadLocalTranslations);
+                return;
+            }
 
             if(MonoBehaviourSingleton<StateManager>.Instance.GetActiveState() is LoadingState)
             {

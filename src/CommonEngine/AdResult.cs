@@ -1,0 +1,12 @@
+namespace CommonEngine
+{
+    /// <summary>
+    /// What a rewarded ad ended in.
+    /// </summary>
+    public enum AdResult
+    {
+        Finished,
+        Skipped,
+        Failed
+    }
+}

@@ -1,0 +1,11 @@
+namespace CommonEngine
+{
+    public enum CustomTextMode
+    {
+        AsItIs,
+        FirstCapital,
+        EveryFirstCapital,
+        ToLower,
+        ToUpper
+    }
+}

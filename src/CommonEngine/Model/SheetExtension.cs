@@ -1,0 +1,8 @@
+namespace CommonEngine.Model
+{
+    public enum SheetExtension
+    {
+        CSV,
+        TSV
+    }
+}

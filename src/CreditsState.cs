@@ -1,0 +1,5 @@
+public class CreditsState : PopupState<CreditsStateView> {
+}
+
+public class CreditsStateView : NoConnectionStateView {
+}
