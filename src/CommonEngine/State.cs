@@ -19,7 +19,6 @@ namespace CommonEngine
         {
             view = GetComponentInChildren<T>(true);
             view.gameObject.SetActive(true);
-            Unfreeze();
         }
 
         /// <summary>
