@@ -23,7 +23,11 @@ public class AdMobAds : MonoBehaviour, IAdsProvider
 
     public void Initialize()
     {       
+#if UNITY_IOS
+        MobileAds.Initialize(appIdIOS);
+#else
         MobileAds.Initialize(appIdAndroid);
+#endif
 
         Debug.Log("AdMobAds initialized");
     }
@@ -37,7 +41,11 @@ public class AdMobAds : MonoBehaviour, IAdsProvider
             interstitial.Destroy();
         }
 
+#if UNITY_IOS
+        interstitial = new InterstitialAd(adUnitIdIOS);
+#else
         interstitial = new InterstitialAd(adUnitIdAndroid);
+#endif
         interstitial.OnAdLoaded += onAdLoaded;
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
 

@@ -71,7 +71,7 @@ public class JobTests {
 
     [Fact]
     public void TextsComeInTheSystemLanguageElseInEnglish() {
-        string sheet = Sheet("Key\tEnglish\tGerman\ntitle\tmusic maker\tmusikmacher\nmusicList\tmy songs\t");
+        string sheet = Sheet("Key\tEnglish\tGerman\tSpanish (Mexico)\ntitle\tmusic maker\tmusikmacher\tcreador\nmusicList\tmy songs\t");
         Application.systemLanguage = SystemLanguage.German;
         Start(translationsURL: sheet);
         Application.systemLanguage = SystemLanguage.English;
@@ -81,7 +81,10 @@ public class JobTests {
         // The German column lacks it: the key counts as unknown.
         Assert.Contains("UNDEFINED TEXT", Player.Screen());
 
+        // No column bears the system language's name whole: English.
+        Application.systemLanguage = SystemLanguage.Spanish;
         Start(translationsURL: sheet);
+        Application.systemLanguage = SystemLanguage.English;
         Click("MusicList");
         Assert.Contains("MUSIC MAKER\n", Player.Screen());
         Assert.Contains("My Songs\n", Player.Screen());

@@ -14,7 +14,9 @@ public class RuleTests {
     public void SheetsGiveTheNamedColumnAndSkipIncompleteRows() {
         Dictionary<string, string> tsv = SheetParser.SheetToDictionary("Key\tEnglish\tGerman\na\tA\tÄ\n\tB\tB\nc\t\tC\nd\tD", "German");
         Assert.Equal(new[] { "a:Ä", "c:C" }, tsv.Select(p => p.Key + ":" + p.Value));
-        Assert.Equal("D", SheetParser.SheetToDictionary("Key,English\nd,D", "English", SheetExtension.CSV)["d"]);
+        string csv = "Key,English,German\nd,\"D, \"\"E\"\"\",F";
+        Assert.Equal("D, \"E\"", SheetParser.SheetToDictionary(csv, "English", SheetExtension.CSV)["d"]);
+        Assert.Equal("F", SheetParser.SheetToDictionary(csv, "German", SheetExtension.CSV)["d"]);
         Assert.Throws<Exception>(() => SheetParser.SheetToDictionary("Key\tEnglish", "Android"));
         Assert.Throws<Exception>(() => SheetParser.SheetToDictionary("Key\tEnglishes", "English"));
     }

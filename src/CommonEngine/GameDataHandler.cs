@@ -12,7 +12,7 @@ namespace CommonEngine
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             string path = string.Format("{0}/{1}{2}", Application.persistentDataPath, fileName, fileExtension);
-            FileStream fileStream = File.Create(path);
+            using FileStream fileStream = File.Create(path);
 
             binaryFormatter.Serialize(fileStream, obj);
             fileStream.Close();
@@ -25,7 +25,7 @@ namespace CommonEngine
             if (File.Exists(path))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
-                FileStream fileStream = File.Open(path, FileMode.Open);
+                using FileStream fileStream = File.Open(path, FileMode.Open);
                 T loadedObj = (T)binaryFormatter.Deserialize(fileStream);
 
                 fileStream.Close();

@@ -94,7 +94,7 @@ namespace CommonEngine
 
         private void SetTranslations(string sheetText, SheetExtension ext = SheetExtension.TSV)
         {
-            Language = SheetParser.ColumnExists(sheetText, Application.systemLanguage.ToString()) ? Application.systemLanguage : defaultLanguage;
+            Language = SheetParser.ColumnExists(sheetText, Application.systemLanguage.ToString(), ext) ? Application.systemLanguage : defaultLanguage;
             Translations = new Translations(SheetParser.SheetToDictionary(sheetText, Language.ToString(), ext));
         }
 
