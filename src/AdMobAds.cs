@@ -71,7 +71,7 @@ public class AdMobAds : MonoBehaviour, IAdsProvider
 
     }
 
-    public void ShowRewaredAd(Action<CommonEngine.AdResult> result)
+    public void ShowRewardedAd(Action<CommonEngine.AdResult> result)
     {
     }
 

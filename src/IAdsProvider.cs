@@ -5,5 +5,5 @@ public interface IAdsProvider
     void Initialize();
     void PrepareInterstitial(EventHandler<EventArgs> onAdLoaded);
     void ShowInterstitial(EventHandler<EventArgs> onAdClosed);
-    void ShowRewaredAd(Action<CommonEngine.AdResult> result);
+    void ShowRewardedAd(Action<CommonEngine.AdResult> result);
 }

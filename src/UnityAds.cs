@@ -23,7 +23,7 @@ public class UnityAds : MonoBehaviour, IAdsProvider
     {
     }
 
-    public void ShowRewaredAd(Action<CommonEngine.AdResult> callback)
+    public void ShowRewardedAd(Action<CommonEngine.AdResult> callback)
     {
         Debug.LogWarning("Unity Ads not implemented!");
     }

@@ -21,7 +21,7 @@ namespace CommonEngine
 
         public void ShowRewardedAd(Action<AdResult> callback)
         {
-            unityAds.ShowRewaredAd(callback);
+            unityAds.ShowRewardedAd(callback);
         }
 
         public void PrepareInterstitial(EventHandler<EventArgs> onAdLoaded)
