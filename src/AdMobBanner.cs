@@ -44,9 +44,9 @@ public class AdMobBanner : BannerAd
         }
     }
 
-    private void OnAdFailedToLoadWrapper(object sender, AdFailedToLoadEventArgs onAdFailedToLoad)
+    private void OnAdFailedToLoadWrapper(object sender, AdFailedToLoadEventArgs args)
     {
-        Debug.LogWarning("AdMobBanner failed to load! Message: " + onAdFailedToLoad.Message);
+        Debug.LogWarning("AdMobBanner failed to load! Message: " + args.Message);
         wrappedOnAdFailedToLoadEventHandler.Invoke(sender, null);
     }
 }
