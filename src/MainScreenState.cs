@@ -35,7 +35,7 @@ public class MainScreenState : State {
 
         HandlePremiumActive(GameData.Instance.premiumEnabled);
 
-        instruments = ((MainScreenStateView)view).GetInstruments();
+        instruments = mainView.GetInstruments();
         // The index starts at 0, so the view must supply at least one instrument.
         instruments[activeInstrumentIndex].Enable(true);
         SetButtonsIcons();
